@@ -49,9 +49,9 @@ namespace viewer3d
                 string originalPath = Environment.GetEnvironmentVariable("path");
                 string binPath = Path.Combine(appPath, "bin");
                 string jrePath = Path.Combine(appPath, "jre\\bin");
-                // The bundled bin and jre\bin directories go after the existing path, so
-                // same-named DLLs already on the machine path are found first.
-                string pathValue = originalPath + ";" + binPath + ";" + jrePath;
+                // The bundled bin and jre\bin directories go before the existing path, so
+                // the bundled DLLs are found before same-named ones elsewhere on the machine path.
+                string pathValue = binPath + ";" + jrePath + ";" + originalPath;
                 Environment.SetEnvironmentVariable("path", pathValue);
 
                 Process proc = new Process();

@@ -9,7 +9,7 @@ public class LauncherTests
 
     // Lays out an install folder whose name holds a space, with the built launcher in it,
     // and runs it under Mono as the README's start does.
-    static (string folder, string output) Run(bool withRuntime, string path = null)
+    static (string folder, string output) Run(bool withRuntime)
     {
         string folder = Path.Combine(Path.GetTempPath(), "viewer3d " + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(folder);
@@ -27,8 +27,7 @@ public class LauncherTests
             UseShellExecute = false,
         };
         info.Environment["MONO_IOMAP"] = "all";
-        if (path != null)
-            info.Environment["path"] = path;
+        info.Environment["path"] = "/opt/other java/bin";
 
         using var proc = Process.Start(info);
         proc.StandardInput.WriteLine();
@@ -46,7 +45,7 @@ public class LauncherTests
 
         Assert.Contains("-Xms128m -Xmx512m -classpath ", output);
         Assert.Contains("atview.jar com.elsazo.apps.atview.ATView", output);
-        Assert.Contains(folder + "/bin;" + folder + "/jre\\bin", output);
+        Assert.Contains("path=" + folder + "/bin;" + folder + "/jre\\bin;/opt/other java/bin\n", output);
     }
 
     [Fact]
